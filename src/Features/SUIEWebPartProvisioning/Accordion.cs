@@ -126,14 +126,14 @@ namespace SUIE
             AddCss("SUIEAccordionTheme-" + this.ID, "/_layouts/SUIE/css/jquery-ui/" + this.AccordionTheme + "/jquery-ui-1.8.16.custom.css");
             AddCss("SUIEAccordionBaseStyles", "/_layouts/SUIE/css/Accordion.css");
 
-            if (!this.Page.ClientScript.IsClientScriptBlockRegistered(this.GetType(), "jquery-1.6.2.min.js"))
+            if (!this.Page.ClientScript.IsClientScriptBlockRegistered(typeof(WebPart), "jquery-1.6.2.min.js"))
             {
-                this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "jquery-1.6.2.min.js", " <script type=\"text/javascript\" src=\"/_layouts/SUIE/scripts/jquery-1.6.2.min.js\" ></script>");
+                this.Page.ClientScript.RegisterClientScriptBlock(typeof(WebPart), "jquery-1.6.2.min.js", " <script type=\"text/javascript\" src=\"/_layouts/SUIE/scripts/jquery-1.6.2.min.js\" ></script>");
             }
 
-            if (!this.Page.ClientScript.IsClientScriptBlockRegistered(this.GetType(), "jquery-ui-1.8.16.custom.min.js"))
+            if (!this.Page.ClientScript.IsClientScriptBlockRegistered(typeof(WebPart), "jquery-ui-1.8.16.custom.min.js"))
             {
-                this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "jquery-ui-1.8.16.custom.min.js", " <script type=\"text/javascript\" src=\"/_layouts/SUIE/scripts/jquery-ui-1.8.16.custom.min.js\" ></script>");
+                this.Page.ClientScript.RegisterClientScriptBlock(typeof(WebPart), "jquery-ui-1.8.16.custom.min.js", " <script type=\"text/javascript\" src=\"/_layouts/SUIE/scripts/jquery-ui-1.8.16.custom.min.js\" ></script>");
             }
 
             if (!this.Page.ClientScript.IsClientScriptBlockRegistered(this.GetType(), "Accordion.js"))

@@ -81,14 +81,14 @@ namespace SUIE
             AddCss("SUIETabberTheme-" + this.ID, "/_layouts/SUIE/css/jquery-ui/" + this.TabTheme + "/jquery-ui-1.8.16.custom.css");
             AddCss("SUIETabberBaseStyles", "/_layouts/SUIE/css/Tabber.css");
 
-            if (!this.Page.ClientScript.IsClientScriptBlockRegistered(this.GetType(), "jquery-1.6.2.min.js"))
+            if (!this.Page.ClientScript.IsClientScriptBlockRegistered(typeof(WebPart), "jquery-1.6.2.min.js"))
             {
-                this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "jquery-1.6.2.min.js", " <script type=\"text/javascript\" src=\"/_layouts/SUIE/scripts/jquery-1.6.2.min.js\" ></script>");
+                this.Page.ClientScript.RegisterClientScriptBlock(typeof(WebPart), "jquery-1.6.2.min.js", " <script type=\"text/javascript\" src=\"/_layouts/SUIE/scripts/jquery-1.6.2.min.js\" ></script>");
             }
 
-            if (!this.Page.ClientScript.IsClientScriptBlockRegistered(this.GetType(), "jquery-ui-1.8.16.custom.min.js"))
+            if (!this.Page.ClientScript.IsClientScriptBlockRegistered(typeof(WebPart), "jquery-ui-1.8.16.custom.min.js"))
             {
-                this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "jquery-ui-1.8.16.custom.min.js", " <script type=\"text/javascript\" src=\"/_layouts/SUIE/scripts/jquery-ui-1.8.16.custom.min.js\" ></script>");
+                this.Page.ClientScript.RegisterClientScriptBlock(typeof(WebPart), "jquery-ui-1.8.16.custom.min.js", " <script type=\"text/javascript\" src=\"/_layouts/SUIE/scripts/jquery-ui-1.8.16.custom.min.js\" ></script>");
             }
 
             if (!this.Page.ClientScript.IsClientScriptBlockRegistered(this.GetType(), "Tabber.js"))

@@ -130,12 +130,12 @@ namespace SUIE.ControlTemplates
         private void GetThemes()
         {
             string spPath = SPUtility.GetGenericSetupPath(string.Empty);
-            string themePath = "TEMPLATE\\LAYOUTS\\SUIE\\css\\jquery-ui";
+            string themePath = Path.Combine("TEMPLATE", "LAYOUTS", "SUIE", "css", "jquery-ui");
             string[] themes = Directory.GetDirectories(spPath + themePath);
 
             foreach (string s in themes)
             {
-                this.ddlTheme.Items.Add(s.Replace(spPath + themePath +"\\",""));
+                this.ddlTheme.Items.Add(Path.GetFileName(s));
             }
 
         }
