@@ -39,9 +39,10 @@ namespace SUIE.Tests
             Assert.Contains("<div class='SUIEHidden SUIETabberOrientation'>horizontal</div>", right);
 
             string head = Regex.Match(page, "<head>.*</head>", RegexOptions.Singleline).Value;
-            foreach (string css in new[] { "smoothness/jquery-ui-1.8.16.custom.css", "ui-lightness/jquery-ui-1.8.16.custom.css", "Accordion.css", "Tabber.css" })
+            foreach (string css in new[] { "jquery-ui/smoothness/jquery-ui-1.8.16.custom.css", "jquery-ui/ui-lightness/jquery-ui-1.8.16.custom.css", "Accordion.css", "Tabber.css" })
             {
-                Assert.Single(Regex.Matches(head, "<link [^>]*href=\"/_layouts/SUIE/css/(jquery-ui/)?" + Regex.Escape(css) + "\""));
+                Assert.Single(Regex.Matches(head, "<link [^>]*href=\"/_layouts/SUIE/css/" + Regex.Escape(css) + "\""));
+                Assert.NotEmpty(this.site.Get("_layouts/SUIE/css/" + css));
             }
 
             foreach (string script in new[] { "jquery-1.6.2.min.js", "jquery-ui-1.8.16.custom.min.js", "Accordion.js", "Tabber.js" })
