@@ -13,7 +13,7 @@ namespace SUIE
     [ToolboxItemAttribute(false)]
     public class Accordion : WebPart
     {
-        private HtmlGenericControl _divTabContent;
+        private HtmlGenericControl _divAccordionContent;
 
         /// <summary>
         /// Gets or sets a value indicating whether the Accordion is Enabled
@@ -94,26 +94,26 @@ namespace SUIE
             // Set a css class based on ID of this instance of the WebPart
             this.CssClass = "SUIEAccordion SUIEAccordion-" + this.ID;
 
-            _divTabContent = new HtmlGenericControl("div");
-            _divTabContent.ID = "SUIEAccordionContent";
+            _divAccordionContent = new HtmlGenericControl("div");
+            _divAccordionContent.ID = "SUIEAccordionContent";
 
             // The Edit link.
-            _divTabContent.InnerHtml = "<a href=\"javascript:ShowToolPane2Wrapper('Edit',this,'" + this.ID + "')\">Edit</a> this Web Part to configure the Accordion.";
+            _divAccordionContent.InnerHtml = "<a href=\"javascript:ShowToolPane2Wrapper('Edit',this,'" + this.ID + "')\">Edit</a> this Web Part to configure the Accordion.";
 
             // Add the manually controlled parameters
-            _divTabContent.InnerHtml += "<div class='SUIEHidden SUIEAccordionEnabled'>" + this.AccordionEnabled.ToString() + "</div>";
-            _divTabContent.InnerHtml += "<div class='SUIEHidden SUIEAccordionFirstItemOpened'>" + this.AccordionFirstItemOpened.ToString() + "</div>";
-            _divTabContent.InnerHtml += "<div class='SUIEHidden SUIEAccordionAutoHeight'>" + this.AccordionAutoHeight.ToString() + "</div>";
-            _divTabContent.InnerHtml += "<div class='SUIEHidden SUIEAccordionClearStyle'>" + this.AccordionClearStyle.ToString() + "</div>";
-            _divTabContent.InnerHtml += "<div class='SUIEHidden SUIEAccordionCollapsible'>" + this.AccordionCollapsible.ToString() + "</div>";
-            _divTabContent.InnerHtml += "<div class='SUIEHidden SUIEAccordionIcon'>" + this.AccordionIcon + "</div>";
-            _divTabContent.InnerHtml += "<div class='SUIEHidden SUIEAccordionEvent'>" + this.AccordionEvent + "</div>";
-            _divTabContent.InnerHtml += "<div class='SUIEHidden SUIEAccordionTheme'>" + this.AccordionTheme + "</div>";
+            _divAccordionContent.InnerHtml += "<div class='SUIEHidden SUIEAccordionEnabled'>" + this.AccordionEnabled.ToString() + "</div>";
+            _divAccordionContent.InnerHtml += "<div class='SUIEHidden SUIEAccordionFirstItemOpened'>" + this.AccordionFirstItemOpened.ToString() + "</div>";
+            _divAccordionContent.InnerHtml += "<div class='SUIEHidden SUIEAccordionAutoHeight'>" + this.AccordionAutoHeight.ToString() + "</div>";
+            _divAccordionContent.InnerHtml += "<div class='SUIEHidden SUIEAccordionClearStyle'>" + this.AccordionClearStyle.ToString() + "</div>";
+            _divAccordionContent.InnerHtml += "<div class='SUIEHidden SUIEAccordionCollapsible'>" + this.AccordionCollapsible.ToString() + "</div>";
+            _divAccordionContent.InnerHtml += "<div class='SUIEHidden SUIEAccordionIcon'>" + this.AccordionIcon + "</div>";
+            _divAccordionContent.InnerHtml += "<div class='SUIEHidden SUIEAccordionEvent'>" + this.AccordionEvent + "</div>";
+            _divAccordionContent.InnerHtml += "<div class='SUIEHidden SUIEAccordionTheme'>" + this.AccordionTheme + "</div>";
             
             // The Javascript to initialise the accordion manupulation
-            _divTabContent.InnerHtml += "<script type=\"text/javascript\">$(document).ready(function () { $('.SUIEAccordion-" + this.ID + "').Accordion(); }); </script>";
+            _divAccordionContent.InnerHtml += "<script type=\"text/javascript\">$(document).ready(function () { $('.SUIEAccordion-" + this.ID + "').Accordion(); }); </script>";
 
-            this.Controls.Add(_divTabContent);
+            this.Controls.Add(_divAccordionContent);
         }
 
         /// <summary>
