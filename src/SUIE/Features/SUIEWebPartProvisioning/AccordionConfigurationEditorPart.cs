@@ -71,7 +71,6 @@ namespace SUIE
         public override void SyncChanges()
         {
             this.EnsureChildControls();
-            Accordion accordion = this.WebPartToEdit as Accordion;
         }
 
         /// <summary>

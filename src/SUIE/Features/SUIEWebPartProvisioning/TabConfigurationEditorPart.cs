@@ -66,7 +66,6 @@ namespace SUIE
         public override void SyncChanges()
         {
             this.EnsureChildControls();
-            Tabber tabber = this.WebPartToEdit as Tabber;
         }
 
         /// <summary>
